@@ -1,0 +1,17 @@
+namespace RCFGEngine
+{
+    public enum CertificateTypes 
+    { 
+        MultipleSSL,
+        SecondLevelSSL,
+        SingleSSL,
+        UCC,
+        WildCard
+    };
+
+    public enum vPro
+    {
+        OU,
+        OIU
+    };
+}
