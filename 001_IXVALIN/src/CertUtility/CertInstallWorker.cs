@@ -11,10 +11,6 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace BrireTix
 {
-    #region Delegates
-    public delegate void InstallCallback(CertInstallReturnState InstallReturnState);
-    #endregion
-
     public class CertInstallWorker
     {
         #region Fields

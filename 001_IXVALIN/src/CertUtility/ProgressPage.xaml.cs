@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using Ionic.Zip;
-using RCFGDiscovery;
 using RCFGEngine;
 using RCFGEngine.src;
 

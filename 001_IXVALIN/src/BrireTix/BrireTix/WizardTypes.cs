@@ -26,6 +26,22 @@ namespace BrireTix
         info = 3,
     }
 
+    public static class MsgBoxIcon
+    {
+        public const int Information = (int)Icons.info;
+    }
+
+    public static class EventCodes
+    {
+        public enum CallbackWindowEventCodes
+        {
+            CILoopCode = 0,
+            EndCILoopCode = 1,
+            EndWizardMessage = 2,
+            EndCLLoopCode = 3,
+        }
+    }
+
     public delegate void InstallCallback(CertInstallReturnState ReturnState);
 
     public delegate void NoArgDelegate();

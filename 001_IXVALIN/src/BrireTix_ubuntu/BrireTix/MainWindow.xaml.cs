@@ -44,6 +44,11 @@ namespace BrireTix
         private InfoPanel m_infoPanelControl;
         private MainWindowCallback EventCallback;
         public delegate void MainWindowCallback(WizardStepPage page, int option);
+        public enum NavigateButtonsStates
+        {
+            BackOnly = 0,
+            NextBack = 1,
+        }
         private bool m_usageMode;
         private RCFGEngineMain engine;
 

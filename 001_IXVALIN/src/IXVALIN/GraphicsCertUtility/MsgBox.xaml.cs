@@ -11,9 +11,21 @@ namespace BrireTix
     /// </summary>
     public partial class MsgBox : Window
     {
+        // Icons of the message kinds: only the warning icon is shown
+        public static class Type
+        {
+            public const int Information = (int)Icons.info;
+            public const int YesNo = (int)Icons.question;
+        }
+
+        public static class MsgTypes
+        {
+            public const int Error = (int)Icons.warning;
+        }
+
         // Standard Message Box at the very center
         public MsgBox(Window parentWindow, int icon, string message,
-                            string OKtext, string cancelText)
+                            string OKtext, string cancelText = null)
         {
             InitializeComponent();
             if (parentWindow == null)
