@@ -32,7 +32,11 @@ namespace RCFGEngine
         {
             lock (m_lock)
             {
-                File.AppendAllText(LogFile, DateTime.Now.ToString("s") + " " + level + " " + message + Environment.NewLine);
+                try
+                {
+                    File.AppendAllText(LogFile, DateTime.Now.ToString("s") + " " + level + " " + message + Environment.NewLine);
+                }
+                catch (Exception) { } // a log that cannot be written does not stop the job
             }
         }
     }
