@@ -1,5 +1,3 @@
-using System;
-
 namespace RCFGEngine
 {
     /// <summary>
@@ -7,53 +5,36 @@ namespace RCFGEngine
     /// </summary>
     public class FWCertData
     {
-        private bool m_certs;
-        private bool m_secondDomain;
-        private bool m_rootCA;
-        private bool m_oneTouch;
-
         public int HighNumber { get; set; }
 
         public int LowNumber { get; set; }
 
-        public bool Certs
-        {
-            get { return m_certs; }
-        }
+        public bool Certs { get; private set; }
 
-        public bool SecondDomain
-        {
-            get { return m_secondDomain; }
-        }
+        public bool SecondDomain { get; private set; }
 
-        public bool RootCA
-        {
-            get { return m_rootCA; }
-        }
+        public bool RootCA { get; private set; }
 
-        public bool OneTouch
-        {
-            get { return m_oneTouch; }
-        }
+        public bool OneTouch { get; private set; }
 
         public void setCerts(string value)
         {
-            m_certs = IsYes(value);
+            Certs = IsYes(value);
         }
 
         public void setSecondDomain(string value)
         {
-            m_secondDomain = IsYes(value);
+            SecondDomain = IsYes(value);
         }
 
         public void setRootCA(string value)
         {
-            m_rootCA = IsYes(value);
+            RootCA = IsYes(value);
         }
 
         public void setOneTouch(string value)
         {
-            m_oneTouch = IsYes(value);
+            OneTouch = IsYes(value);
         }
 
         // yes/no attributes are read as ParseFWList reads ZTC
