@@ -42,6 +42,8 @@ namespace BrireTix
 
         private void App_Startup(object sender, StartupEventArgs e)
         {
+            // resources and logs are beside BrireTix.exe, wherever it is started from
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             ShutdownMode = ShutdownMode.OnExplicitShutdown;
             new SplashWindow().ShowDialog();
 

@@ -83,7 +83,10 @@ namespace RCFGEngine
 
                 return true;
             }
-            catch(Exception) { }
+            catch(Exception ex)
+            {
+                RCFGdebug.Trace("Unable to read the firmware list from " + fileName + ": " + ex.Message);
+            }
 
             return false;
         }
@@ -128,14 +131,17 @@ namespace RCFGEngine
 
                             newVendor.AddCertificate(newCert);
 
-                            CertNode = CertNode.NextSibling;
+                            CertNode = CertNode.SelectSingleNode("following-sibling::Cert");
                         }
                         m_vendorList.Add(newVendor);
                     }
                 }
                 return true;
             }
-            catch(Exception) { }
+            catch(Exception ex)
+            {
+                RCFGdebug.Trace("Unable to read the vendor list from " + fileName + ": " + ex.Message);
+            }
 
             return false;
         }
@@ -177,7 +183,10 @@ namespace RCFGEngine
                 }
                 return true;
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                RCFGdebug.Trace("Unable to read the certificate list from " + fileName + ": " + ex.Message);
+            }
 
             return false;
         }
