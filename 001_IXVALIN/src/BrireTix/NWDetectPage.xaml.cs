@@ -30,9 +30,17 @@ namespace BrireTix
         private void Scout_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             this.Cursor = System.Windows.Input.Cursors.Wait;
-            // Launch a new browser window to navigate to the scout resource web page.
-            Process.Start("iexplore.exe", e.Uri.ToString());
-            e.Handled = true;
+            try
+            {
+                // Launch a new browser window to navigate to the scout resource web page.
+                Process.Start("iexplore.exe", e.Uri.ToString());
+                e.Handled = true;
+            }
+            catch (System.Exception)
+            {
+                MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.IExplorerNotFound, Properties.Resources.OK, null);
+                dlgMsg.ShowDialog();
+            }
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
 

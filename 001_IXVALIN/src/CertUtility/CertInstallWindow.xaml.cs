@@ -325,6 +325,11 @@ namespace BrireTix
                         return false;
                     }
                 }
+                else
+                {
+                    // an empty box or a missing file: reported as a file that cannot be opened
+                    throw new FileNotFoundException(BrireTix.Properties.Resources.ErrorFileOpen, FullFileName);
+                }
                 return true;
             }
             catch (Exception)

@@ -83,6 +83,7 @@ namespace BrireTix
                     opt.rb.Content = opt.certInfo.Name;
                     opt.rb.Margin = new Thickness(35, 48 * i , 66, 0);
                     opt.rb.Focusable = false;
+                    opt.rb.Checked -= new RoutedEventHandler(RadioButtonChecked); // subscribed once, however often the page loads
                     opt.rb.Checked += new RoutedEventHandler(RadioButtonChecked);
                     CertSelectGrid.Children.Add(opt.rb);
 

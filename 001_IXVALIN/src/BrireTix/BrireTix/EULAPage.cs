@@ -30,10 +30,11 @@ namespace BrireTix
             {
                 if (File.Exists(App.BasePath + @"\resources\eula.rtf"))
                 {
-                    FileStream fileStream = File.OpenRead(App.BasePath + @"\resources\eula.rtf");
-
-                    TextRange eulaTextRange = new TextRange(eulaRichTextBox.Document.ContentStart, eulaRichTextBox.Document.ContentEnd);
-                    eulaTextRange.Load(fileStream, System.Windows.DataFormats.Rtf);
+                    using (FileStream fileStream = File.OpenRead(App.BasePath + @"\resources\eula.rtf"))
+                    {
+                        TextRange eulaTextRange = new TextRange(eulaRichTextBox.Document.ContentStart, eulaRichTextBox.Document.ContentEnd);
+                        eulaTextRange.Load(fileStream, System.Windows.DataFormats.Rtf);
+                    }
                 }
                 else
                 {
@@ -44,6 +45,10 @@ namespace BrireTix
             }
             catch (Exception e)
             {
+                // an agreement that cannot be read ends the wizard as a missing one does
+                MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.ErrorEULA, Properties.Resources.OK, null);
+                dlgMsg.ShowDialog();
+                m_mainCallback(WizardStepPage.EULA, (Int32)EulaState.End);
             }
         }
 

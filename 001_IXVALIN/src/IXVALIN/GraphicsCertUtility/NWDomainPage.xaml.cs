@@ -161,7 +161,12 @@ namespace BrireTix
 
         public int CFGServers
         {
-            get { return Convert.ToInt32(cfgServers.Text); }
+            get
+            {
+                // pasted text passes no input check, and a long number overflows: either counts as the default, 1
+                int servers;
+                return Int32.TryParse(cfgServers.Text, out servers) ? servers : 1;
+            }
         }
 
         public bool AreFirstLevelDomainsDotComOrDotNet()

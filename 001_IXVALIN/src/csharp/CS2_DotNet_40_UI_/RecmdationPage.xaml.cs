@@ -61,8 +61,13 @@ namespace BrireTix
         /// <param name="filename">   The filename. </param>
         private void DisplayHTMLFile(String filename)
         {
+            System.Windows.Forms.Control previousBrowser = windowsFormsHost.Child;
             System.Windows.Forms.WebBrowser browser1 = new System.Windows.Forms.WebBrowser();
             windowsFormsHost.Child = browser1;
+            if (previousBrowser != null)
+            {
+                previousBrowser.Dispose();
+            }
             browser1.Navigate(filename);
         }
 
@@ -176,6 +181,9 @@ namespace BrireTix
                 cert.Display = false; //initialize to false.
             }
 
+            //reset this variable so that a previous clicking of Back button does not leave the variable set to true.
+            one_touch = false;
+
             if (Check20_21_25_Systems(fwPage))
             {
             }
@@ -258,9 +266,6 @@ namespace BrireTix
         public bool Check30_Systems(FWVersionPage fwPage, NWDomainPage domainPage)
         {
             bool ret = false;
-
-            //reset this variable so that a previous clicking of Back button does not leave the variable set to true.
-            one_touch = false;
 
             if (fwPage.Any30_Systems())
             {

@@ -100,11 +100,18 @@ namespace BrireTix
         /// <summary>   Advances the step to the next wizard page. </summary>
         public void NextStep()
         {
+            WizardStepPage startStepIndex = this.m_currentStepIndex;
             do
             {
                 if ((int)this.m_currentStepIndex + 1 < m_totalWizardSteps)
                 {
                     this.CurrentStepIndex = ((WizardStepPage)((int)CurrentStepIndex + 1));
+                }
+                else
+                {
+                    // no later step is shown: stay on the current one
+                    this.CurrentStepIndex = startStepIndex;
+                    break;
                 }
             } while (m_steps[(int)CurrentStepIndex].Skip == true);
         }
@@ -113,11 +120,18 @@ namespace BrireTix
         /// <summary>   Advances the step to the previous wizard page. </summary>
         public void PreviousStep()
         {
+            WizardStepPage startStepIndex = this.m_currentStepIndex;
             do
             {
                 if ((int)this.m_currentStepIndex > 0)
                 {
                     this.CurrentStepIndex = ((WizardStepPage)((int)CurrentStepIndex - 1));
+                }
+                else
+                {
+                    // no earlier step is shown: stay on the current one
+                    this.CurrentStepIndex = startStepIndex;
+                    break;
                 }
             } while (m_steps[(int)CurrentStepIndex].Skip == true);
         }
