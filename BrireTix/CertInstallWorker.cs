@@ -34,7 +34,7 @@ namespace BrireTix
             {
                 X509Certificate2 x509EntCert = new X509Certificate2(CertFile);
 
-                string SerialNumber = x509EntCert.GetCertHashString();
+                string CertHash = x509EntCert.GetCertHashString();
 
                 // Try to build the chain and get any errors
                 X509Chain testChain = new X509Chain();
@@ -101,7 +101,7 @@ namespace BrireTix
                 }
 
                 // verify certificate installed
-                Arguments = "-user -verifystore my " + SerialNumber;
+                Arguments = "-user -verifystore my " + CertHash;
                 // LocalSystem account does not have a valid PATH to find certutil.exe, therefore need to locate it explicitly
                 PathName = System.Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\certutil.exe";
 

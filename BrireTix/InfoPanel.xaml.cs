@@ -47,7 +47,7 @@ namespace BrireTix
 
         private void ShowPDFDoc(object sender, RequestNavigateEventArgs e)
         {
-            if (FileExits(App.BasePath + "\\Resources\\" + e.Uri.ToString()))
+            if (FileExists(App.BasePath + "\\Resources\\" + e.Uri.ToString()))
             {
                 // For this particular application, we want the PDF documents to be opened with AcroRd32
                 this.Cursor = System.Windows.Input.Cursors.Wait;
@@ -97,7 +97,7 @@ namespace BrireTix
             return ((Boolean)dlgMsg.ShowDialog());
         }
 
-        public Boolean FileExits(string filename)
+        public Boolean FileExists(string filename)
         {
             System.IO.FileInfo file = new System.IO.FileInfo(filename);
             if (file.Exists)

@@ -114,7 +114,7 @@ namespace RCFGEngine
                         propertyAttribs["vPRO"] != null)
                     {
                         newVendor.VendorName = propertyAttribs["Name"].Value;
-                        newVendor.Licnese = propertyAttribs["License"].Value;
+                        newVendor.License = propertyAttribs["License"].Value;
                         newVendor.GeoSupport = propertyAttribs["GeoSupport"].Value;
                         newVendor.VPROsupport = propertyAttribs["vPRO"].Value;
 

@@ -11,7 +11,7 @@ namespace RCFGEngine
 
         public string VendorName { get; set; }
 
-        public string Licnese { get; set; }
+        public string License { get; set; }
 
         public string GeoSupport { get; set; }
 

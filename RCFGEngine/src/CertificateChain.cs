@@ -70,16 +70,16 @@ namespace RCFGEngine.src {
                     string CertUtilCMD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\Certutil.exe";
 
                     string CertUtilArgs = "-verifystore " + CR.Type.ToString() + " " + CR.Hash;
-                    ProcessController q = new ProcessController(CertUtilCMD, CertUtilArgs, false);
-                    ret = q.Run();
+                    ProcessController certUtil = new ProcessController(CertUtilCMD, CertUtilArgs, false);
+                    ret = certUtil.Run();
                     if (!ret) {
                         CertUtilCMD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\Certutil.exe";
 
                         CertUtilArgs = "-addstore " + CR.Type.ToString() + 
                             " \"" + CertPath + "\"";
 
-                        q = new ProcessController(CertUtilCMD, CertUtilArgs, false);
-                        ret = q.Run();
+                        certUtil = new ProcessController(CertUtilCMD, CertUtilArgs, false);
+                        ret = certUtil.Run();
 
                         if (!ret) {
                             RCFGdebug.Debug("Error returned by certutil installing" + CertUtilArgs);

@@ -35,7 +35,7 @@ namespace RCFGEngine.Tests
                 Assert.Equal(new[] { "GoDaddy", "VeriSign", "VeriSignTrial", "Comodo" },
                     engine.VendorList.Select(v => v.VendorName));
                 Vendor goDaddy = engine.VendorList[0];
-                Assert.Equal("1 year", goDaddy.Licnese);
+                Assert.Equal("1 year", goDaddy.License);
                 Assert.Equal("OU", goDaddy.VPROsupport);
                 Assert.Equal(new[] { 199, 149, 49 }, goDaddy.CertList.Select(c => c.Price));
                 Assert.All(engine.CertificateList.SelectMany(c => c.VendorList),
