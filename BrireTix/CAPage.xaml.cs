@@ -28,7 +28,7 @@ namespace BrireTix
 
                 if (!Engine.MSCertAuth.Validated)
                 {
-                    MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                    MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                         BrireTix.Properties.Resources.CAUnableConnect, BrireTix.Properties.Resources.OK, null);
                     msgBox.ShowDialog();
                     DetectCAButton.Focus();
@@ -39,7 +39,7 @@ namespace BrireTix
             }
             catch (Exception)
             {
-                MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.CAUnableConnect, BrireTix.Properties.Resources.OK, null);
                 msgBox.ShowDialog();
                 DetectCAButton.Focus();
@@ -55,7 +55,7 @@ namespace BrireTix
                 string CAServer = "";
                 if (!RCFGEngine.MSCertAuthority.DetermineCA(ref CAName, ref CAServer))
                 {
-                    MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                    MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                         BrireTix.Properties.Resources.CAUnableDetermine, BrireTix.Properties.Resources.OK, null);
                     msgBox.ShowDialog();
                     return;
@@ -65,7 +65,7 @@ namespace BrireTix
             }
             catch (Exception)
             {
-                MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.CAUnableDetermine, BrireTix.Properties.Resources.OK, null);
                 msgBox.ShowDialog();
             }

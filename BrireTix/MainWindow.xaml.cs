@@ -507,17 +507,17 @@ namespace BrireTix
                 switch (page)
                 {
                     case WizardStepPage.EULA:
-                        if (option == 0)
+                        if (option == (int)EulaState.Disable)
                         {
                             //declined eula
                             buttonNext.IsEnabled = false;
                         }
-                        else if (option == 1)
+                        else if (option == (int)EulaState.Enable)
                         {
                             //agreed eula
                             buttonNext.IsEnabled = true;
                         }
-                        else if (option == 2)
+                        else if (option == (int)EulaState.End)
                         {
                             Close();
                         }
@@ -539,7 +539,7 @@ namespace BrireTix
                         UpdateStep();
                         break;
                     case WizardStepPage.Domain:
-                        if (option == 0)
+                        if (option == (int)NavigateButtonsStates.BackOnly)
                         {
                             buttonNext.IsEnabled = false;
                         }
@@ -549,7 +549,7 @@ namespace BrireTix
                         }
                         break;
                     case WizardStepPage.CertSelect:
-                        if (option == 0)
+                        if (option == (int)NavigateButtonsStates.BackOnly)
                         {
                             buttonNext.IsEnabled = false;
                         }
@@ -559,17 +559,17 @@ namespace BrireTix
                         }
                         break;
                      case WizardStepPage.CertInstall:
-                        if (option == 0)
+                        if (option == (int)EventCodes.CallbackWindowEventCodes.CILoopCode)
                         {
-                            //check-box unchecked
+                            //install started
                             buttonInstall.IsEnabled = false;
                         }
-                        else if (option == 1)
+                        else if (option == (int)EventCodes.CallbackWindowEventCodes.EndCILoopCode)
                         {
-                            //check-box checked
+                            //install ended
                             buttonInstall.IsEnabled = true;
                         }
-                        else if (option == 2)
+                        else if (option == (int)EventCodes.CallbackWindowEventCodes.EndWizardMessage)
                         {
                             buttonNext.IsEnabled = true;
                             buttonBack.IsEnabled = true;

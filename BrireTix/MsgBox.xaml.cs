@@ -55,7 +55,7 @@ namespace BrireTix
                 buttonYes.Content = OKtext;
             }
             messageBlock.Text = message.Replace("\\n",Environment.NewLine);
-            if (icon == 1)
+            if (icon == (int)Icons.warning)
             {
                 msgBoxIcon.Source = (ImageSource)FindResource("WarningIcon");
             }
@@ -98,7 +98,7 @@ namespace BrireTix
                 buttonYes.Content = OKtext;
             }
             messageBlock.Text = message.Replace("\\n", Environment.NewLine);
-            if (icon == 1)
+            if (icon == (int)Icons.warning)
             {
                 msgBoxIcon.Source = (ImageSource)FindResource("WarningIcon");
             }

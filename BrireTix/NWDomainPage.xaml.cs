@@ -39,7 +39,7 @@ namespace BrireTix
                 {
                     domainListBox.Items.Add(domainTextBox.Text);
                     domainTextBox.Clear();
-                    m_mainCallback(WizardStepPage.Domain, 1);
+                    m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.NextBack);
                 }
             }
             else
@@ -54,7 +54,7 @@ namespace BrireTix
             domainListBox.Items.Remove(domainListBox.SelectedItem as object);
             if (domainListBox.Items.Count == 0)
             {
-                m_mainCallback(WizardStepPage.Domain, 0);
+                m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.BackOnly);
             }
         }
 
@@ -63,7 +63,7 @@ namespace BrireTix
             System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex(@"\S[.]\S");
             if ((!rx.IsMatch(domain)) || HasBlanks(domain))
             { 
-                MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.DomainError, BrireTix.Properties.Resources.OK, null);
                 msgBox.ShowDialog();
                 return false;
@@ -74,7 +74,7 @@ namespace BrireTix
         private void buttonDomainDetect_Click(object sender, RoutedEventArgs e)
         {
             bool? result;
-            MsgBox msgBox = new MsgBox(Window.GetWindow(this), 0,
+            MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.none,
                                         BrireTix.Properties.Resources.DomainWait,
                                         BrireTix.Properties.Resources.OK,
                                         BrireTix.Properties.Resources.Cancel);
@@ -84,7 +84,7 @@ namespace BrireTix
                 this.Cursor = Cursors.Wait;
                 if (GetDomains())
                 {
-                    m_mainCallback(WizardStepPage.Domain, 1);
+                    m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.NextBack);
                 }
                 this.Cursor = Cursors.Arrow;
             }
@@ -111,7 +111,7 @@ namespace BrireTix
             }
             else
             {
-                MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.DomainDetect, BrireTix.Properties.Resources.OK, null);
                 msgBox.ShowDialog();
                 return false;
@@ -133,11 +133,11 @@ namespace BrireTix
         {
             if (domainListBox.Items.Count == 0)
             {
-                m_mainCallback(WizardStepPage.Domain, 0);
+                m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.BackOnly);
             }
             else
             {
-                m_mainCallback(WizardStepPage.Domain, 1);
+                m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.NextBack);
             }
         }
 

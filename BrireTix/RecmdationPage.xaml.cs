@@ -359,21 +359,21 @@ namespace BrireTix
             if (count == 1)     //if only one certificate available bypass cert select 
             {
                 certSelectPage.SelectedCertificate = temp;
-                StepMonitor.Steps[9].Skip = true;
-                StepMonitor.Steps[10].Skip = false;
-                StepMonitor.Steps[11].Skip = false;
+                StepMonitor.Steps[(int)WizardStepPage.CertSelect].Skip = true;
+                StepMonitor.Steps[(int)WizardStepPage.CA].Skip = false;
+                StepMonitor.Steps[(int)WizardStepPage.CSR].Skip = false;
             }
             else if(count == 0) // if not one certificate available do not go to cert unlock and install cert pages.
             {
-                StepMonitor.Steps[9].Skip = true;
-                StepMonitor.Steps[10].Skip = true;
-                StepMonitor.Steps[11].Skip = true;
+                StepMonitor.Steps[(int)WizardStepPage.CertSelect].Skip = true;
+                StepMonitor.Steps[(int)WizardStepPage.CA].Skip = true;
+                StepMonitor.Steps[(int)WizardStepPage.CSR].Skip = true;
             }
             else
             {
-                StepMonitor.Steps[9].Skip = false;
-                StepMonitor.Steps[10].Skip = false;
-                StepMonitor.Steps[11].Skip = false;
+                StepMonitor.Steps[(int)WizardStepPage.CertSelect].Skip = false;
+                StepMonitor.Steps[(int)WizardStepPage.CA].Skip = false;
+                StepMonitor.Steps[(int)WizardStepPage.CSR].Skip = false;
             }
 
             // We can always move forward to get the certificates or return

@@ -24,7 +24,7 @@ namespace BrireTix
         {
             if (!RCFGEngine.MSCertAuthority.AnyCA())
             { 
-                MsgBox msgBox = new MsgBox(Window.GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(Window.GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.CAWarningContinue,
                     BrireTix.Properties.Resources.OK, BrireTix.Properties.Resources.Cancel);
                 bool? result = msgBox.ShowDialog();

@@ -110,7 +110,7 @@ namespace BrireTix
             System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex(@"\S+[.]\S+[.]\S+");
             if ((!rx.IsMatch(domain)) || HasBlanks(domain))
             {
-                MsgBox msgBox = new MsgBox(GetWindow(this), 1,
+                MsgBox msgBox = new MsgBox(GetWindow(this), (int)Icons.warning,
                     BrireTix.Properties.Resources.DomainError, BrireTix.Properties.Resources.OK, null);
                 msgBox.ShowDialog();
                 return false;
