@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Security.Principal;
 using System.Windows;
 using System.Windows.Threading;
-using System.Windows;
 using RCFGEngine.src;
 using RCFGEngine;
 
@@ -89,9 +88,7 @@ namespace BrireTix
 
                 ProcessController process = new ProcessController( PathName, Arguments, true );
 
-                bool RetVal = process.Run();
-
-                if (!RetVal)
+                if (!process.Run())
                 {
                     RCFGdebug.Trace("An error was encountered while installing certificate response.");
                     RCFGdebug.Trace(process.Output);
@@ -107,9 +104,7 @@ namespace BrireTix
 
                 process = new ProcessController( PathName, Arguments, false );
 
-                RetVal = process.Run();
-
-                if (!RetVal)
+                if (!process.Run())
                 {
                     RCFGdebug.Trace("An error was encountered while verifying certificate install.");
                     InstallReturnState = CertInstallReturnState.VerifyError;

@@ -43,7 +43,7 @@ namespace BrireTix
                     m_mainCallback(WizardStepPage.EULA, (Int32)EulaState.End);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // an agreement that cannot be read ends the wizard as a missing one does
                 MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.ErrorEULA, Properties.Resources.OK, null);

@@ -52,8 +52,7 @@ namespace BrireTix
                 BrireTix.Properties.Resources.HTMLRedirection,
                 BrireTix.Properties.Resources.OK,
                 BrireTix.Properties.Resources.Cancel);
-            bool? retVal = msg.ShowDialog();
-            return (bool)retVal;
+            return (bool)msg.ShowDialog();
         }
 
     }

@@ -36,7 +36,7 @@ namespace BrireTix
                     Process.Start(@"iexplore.exe", e.Uri.ToString());
                     e.Handled = true;
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                     MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.IExplorerNotFound, Properties.Resources.OK, null);
                     dlgMsg.ShowDialog();
@@ -56,7 +56,7 @@ namespace BrireTix
                     Process.Start(@"AcroRD32.exe", "\"" + App.BasePath + "\\Resources\\" + e.Uri.ToString() + "\"");
                     e.Handled = true;
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                     MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.AdobeReaderNotFound, Properties.Resources.OK, null);
                     dlgMsg.ShowDialog();

@@ -70,8 +70,6 @@ namespace BrireTix
             m_usageMode = usageMode;
             this.version.Text = App.Current.VersionInfo();
 
-            m_stepMonitor = StepMonitor.Monitor;
-
             m_welcomePage = new WelcomePage();
             m_welcomeBackPage = new WelcomeBackPage();
             m_reqPage = new ReqPage(EventCallback);

@@ -23,7 +23,7 @@ namespace BrireTix
         {
             InitializeComponent();
 
-            bkgnd = (ImageBrush)this.FindResource("NWDetectBkgnd") as ImageBrush;
+            bkgnd = (ImageBrush)this.FindResource("NWDetectBkgnd");
 
         }
 

@@ -51,7 +51,7 @@ namespace BrireTix
 
         private void buttonRemove_Click(object sender, RoutedEventArgs e)
         {
-            domainListBox.Items.Remove(domainListBox.SelectedItem as object);
+            domainListBox.Items.Remove(domainListBox.SelectedItem);
             if (domainListBox.Items.Count == 0)
             {
                 m_mainCallback(WizardStepPage.Domain, (Int32)MainWindow.NavigateButtonsStates.BackOnly);

@@ -36,7 +36,6 @@ namespace BrireTix
         private void ShowOptions()
         {
             int count = 0;
-            Certificate temp = new Certificate();
             foreach (Certificate cert in Engine.CertificateList)
             {
                 if (cert.Display)
@@ -86,13 +85,11 @@ namespace BrireTix
 
             try
             {
-                int page = 1;
                 int display_count = 1;
                 String templine = "";
                 String spanStr = "<p class=MsoNormal><span style='font-size:10.0pt;font-family:Tahoma'>";
 
                 String bodyline2 = "&nbsp;</span></p><p></p>";
-                String optionPageLine = null;
 
                 using (var sReader = new StreamReader(baseFilename, System.Text.Encoding.Default))
                 {
@@ -139,7 +136,6 @@ namespace BrireTix
                                         " <b> <a href=\"#opt" + display_count.ToString() + "\">" + cert.Name + "</a></b></span></p>";
 
                                         sWriter.WriteLine(tempUpdatedLine);
-                                        page++;
                                     }
                                     display_count++;
                                 }

@@ -13,15 +13,11 @@ namespace BrireTix
         private StepMonitor()
         {
             //prior to constructing our steps, use reflection to compute the total steps from WizardStepPage enum
-            System.Type t = typeof(WizardStepPage);
-            System.Reflection.MemberInfo[] mems = t.GetMembers();
-
             //Determine how many wizard steps there are by investigating the stepWizardPage
             //member count in reflection.
-            foreach(MemberInfo member in mems)
+            foreach(MemberInfo member in typeof(WizardStepPage).GetMembers())
             {
-                System.Type ttemp = member.GetType();
-                if(ttemp.Name.Contains("MdFieldInfo"))
+                if(member.GetType().Name.Contains("MdFieldInfo"))
                 {
                     //Increment our counter
                     m_totalWizardSteps++;
@@ -83,7 +79,7 @@ namespace BrireTix
             //Set back to Welcome if the stepIndex is out of bounds
             if (stepIndex > m_totalWizardSteps)
             {
-                this.CurrentStepIndex = ((WizardStepPage)(WizardStepPage.Welcome));
+                this.CurrentStepIndex = WizardStepPage.Welcome;
             }
         }
 

@@ -40,7 +40,7 @@ namespace RCFGEngine
         // yes/no attributes are read as ParseFWList reads ZTC
         private static bool IsYes(string value)
         {
-            return (value.CompareTo("yes") == 0 ? true : false);
+            return (value.CompareTo("yes") == 0);
         }
     }
 }

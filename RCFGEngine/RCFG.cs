@@ -62,7 +62,7 @@ namespace RCFGEngine
                     if (propertyAttribs["Version"] != null && propertyAttribs["ZTC"] != null)
                     {
                         fwInfo.version = propertyAttribs["Version"].Value;
-                        fwInfo.ZTC = (propertyAttribs["ZTC"].Value.CompareTo("yes") == 0 ? true : false);
+                        fwInfo.ZTC = (propertyAttribs["ZTC"].Value.CompareTo("yes") == 0);
 
                         XmlNode CertNode = node.SelectSingleNode("CERTdata");
                         FWCertData FWCertData = new FWCertData();

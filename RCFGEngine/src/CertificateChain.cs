@@ -73,8 +73,6 @@ namespace RCFGEngine.src {
                     ProcessController certUtil = new ProcessController(CertUtilCMD, CertUtilArgs, false);
                     ret = certUtil.Run();
                     if (!ret) {
-                        CertUtilCMD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\Certutil.exe";
-
                         CertUtilArgs = "-addstore " + CR.Type.ToString() + 
                             " \"" + CertPath + "\"";
 
