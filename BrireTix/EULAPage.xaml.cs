@@ -28,24 +28,15 @@ namespace BrireTix
         {
             try
             {
-                if (File.Exists(App.BasePath + @"\resources\eula.rtf"))
+                using (FileStream fileStream = File.OpenRead(App.BasePath + @"\resources\eula.rtf"))
                 {
-                    using (FileStream fileStream = File.OpenRead(App.BasePath + @"\resources\eula.rtf"))
-                    {
-                        TextRange eulaTextRange = new TextRange(eulaRichTextBox.Document.ContentStart, eulaRichTextBox.Document.ContentEnd);
-                        eulaTextRange.Load(fileStream, System.Windows.DataFormats.Rtf);
-                    }
-                }
-                else
-                {
-                    MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.ErrorEULA, Properties.Resources.OK, null);
-                    dlgMsg.ShowDialog();
-                    m_mainCallback(WizardStepPage.EULA, (Int32)EulaState.End);
+                    TextRange eulaTextRange = new TextRange(eulaRichTextBox.Document.ContentStart, eulaRichTextBox.Document.ContentEnd);
+                    eulaTextRange.Load(fileStream, System.Windows.DataFormats.Rtf);
                 }
             }
             catch (Exception)
             {
-                // an agreement that cannot be read ends the wizard as a missing one does
+                // a missing agreement, or one that cannot be read, ends the wizard
                 MsgBox dlgMsg = new MsgBox(Window.GetWindow(this), MsgBox.MsgTypes.Error, Properties.Resources.ErrorEULA, Properties.Resources.OK, null);
                 dlgMsg.ShowDialog();
                 m_mainCallback(WizardStepPage.EULA, (Int32)EulaState.End);

@@ -230,9 +230,6 @@ namespace BrireTix
         {
             bool ret = false;
 
-            //reset this variable so that a previous clicking of Back button does not leave the variable set to true.
-            one_touch = false;
-            
             if (fwPage.Any22_Systems())
             {
                 if (fwPage.HighNumberOf22())
